@@ -6,7 +6,6 @@ namespace CRC
     /// </summary>
     public static class UtilsScramble
     {
-        const int DATALEN = 1024;
         private static uint scrambler_register;
         private static byte scramble_bit(int bit)
         {
@@ -36,8 +35,7 @@ namespace CRC
         {
             int i, j, len;
 
-            // Work buffer holds one byte per bit, so pDataLen above DATALEN (1024) overruns it.
-            byte[] pdataB = new byte[8 * DATALEN];
+            byte[] pdataB = new byte[8 * pDataLen];
             for (i = 0; i < pDataLen; i++)
             {
                 for (j = 0; j < 8; j++)
@@ -73,7 +71,7 @@ namespace CRC
         {
             int i, j, len;
 
-            byte[] pdataB = new byte[8 * DATALEN];
+            byte[] pdataB = new byte[8 * pDataLen];
             for (i = 0; i < pDataLen; i++)
             {
                 for (j = 0; j < 8; j++)

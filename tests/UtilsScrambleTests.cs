@@ -53,5 +53,16 @@ namespace CRC.Tests
             UtilsScramble.Scramble(buffer, 1, 8);
             Assert.Equal(Convert.FromHexString("000CFC33F0CFC33F0C00"), buffer);
         }
+
+        [Fact]
+        public void SpansOver1024BytesAreWhitenedAndDescrambled()
+        {
+            byte[] whitened = new byte[2000];
+            byte[] descrambled = new byte[2000];
+            UtilsScramble.Scramble(whitened, 0, whitened.Length);
+            UtilsScramble.DeScramble(descrambled, 0, descrambled.Length);
+            Assert.Equal(Convert.FromHexString("CFC33F0CFC33F0CF"), whitened[^8..]);
+            Assert.Equal(Convert.FromHexString("96A5DF730CA8AFCF"), descrambled[^8..]);
+        }
     }
 }
