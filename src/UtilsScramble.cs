@@ -57,7 +57,7 @@ namespace CRC
                     pData[i + offset] |= (byte)((pdataB[i * 8 + j] & 0x01) << (7 - j));
             }
         }
-        private static byte tempreg = (byte)0xff;
+        private static byte tempreg = 0xff;
         private static byte descramble_bit(int bit)
         {
             uint newbit;
