@@ -57,14 +57,14 @@ namespace CRC
                     pData[i + offset] |= (byte)((pdataB[i * 8 + j] & 0x01) << (7 - j));
             }
         }
-        private static byte tempreg = 0xff;
+        private static byte descrambler_register = 0xff;
         private static byte descramble_bit(int bit)
         {
             uint newbit;
             byte out1 = 0;
-            out1 = (byte)((tempreg & 0x01) ^ bit);
-            newbit = ((tempreg & 0x01u) ^ (uint)(tempreg >> 3) ^ (uint)(tempreg >> 5) ^ (uint)(tempreg >> 7)) & 0x01;
-            tempreg = (byte)((tempreg >> 1) + (newbit << 7));
+            out1 = (byte)((descrambler_register & 0x01) ^ bit);
+            newbit = ((descrambler_register & 0x01u) ^ (uint)(descrambler_register >> 3) ^ (uint)(descrambler_register >> 5) ^ (uint)(descrambler_register >> 7)) & 0x01;
+            descrambler_register = (byte)((descrambler_register >> 1) + (newbit << 7));
             return (out1);
         }
         public static void DeScramble(byte[] pData, int offset, int pDataLen)
@@ -85,7 +85,7 @@ namespace CRC
                 // and so on each start a fresh sequence.
                 if ((i % 255) == 0)
                 {
-                    tempreg = 255;
+                    descrambler_register = 255;
                 }
                 pdataB[i] = descramble_bit(pdataB[i]);
             }
